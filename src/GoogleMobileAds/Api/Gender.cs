@@ -1,0 +1,15 @@
+namespace GoogleMobileAds.Api
+{
+    /// <summary>
+    /// Represents a user's gender.
+    /// </summary>
+    public enum Gender
+    {
+        /// <summary>
+        /// Unknown comes first, so it is the default value of this enum.
+        /// </summary>
+        Unknown,
+        Male,
+        Female,
+    }
+}
