@@ -5,17 +5,23 @@ public class PlayerTriggerScript : MonoBehaviour {
 	public bool m_isFrontCollider;
 	PlayerMovementScript movementScript;
 	SP_KickScript kickScript;
+	PlayerKickScript netKickScript;
 	// Use this for initialization
 	void Start () {
 		movementScript = GetComponentInParent<PlayerMovementScript> ();
 		kickScript = GetComponentInParent<SP_KickScript> ();
+		netKickScript = GetComponentInParent<PlayerKickScript> ();
 	}
 
 	void OnTriggerEnter(Collider other){
 		if (other.gameObject.tag == "Ball") {
 			// Any ball contact with this trigger sets a normal hit on the parent kick script,
-			// front or rear collider alike.
-			kickScript.setNormalHit(true);
+			// front or rear collider alike: the single-player one or, on an online car, the network one.
+			if (kickScript != null) {
+				kickScript.setNormalHit(true);
+			} else {
+				netKickScript.setNormalHit(true);
+			}
 		}
 	}
 	/// <summary>
