@@ -9,7 +9,7 @@ namespace GoogleMobileAds.Api
         public static readonly AdSize Banner = new AdSize(320, 50);
         private readonly int m_width, m_height;
 
-        public AdSize(int width, int height)
+        private AdSize(int width, int height)
         {
             m_width = width;
             m_height = height;

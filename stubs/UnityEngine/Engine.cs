@@ -10,8 +10,8 @@ namespace UnityEngine
 {
     public static class Engine
     {
-        public const double frameTime = 1.0 / 60;
-        public const double fixedTime = 0.02;
+        private const double frameTime = 1.0 / 60;
+        private const double fixedTime = 0.02;
         private const double margin = 1e-6;
 
         public static readonly List<GameObject> objects = new List<GameObject>();
