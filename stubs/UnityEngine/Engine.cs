@@ -98,7 +98,7 @@ namespace UnityEngine
                 m_fixedTime += fixedTime;
                 setTime(m_fixedTime, fixedTime);
                 call("FixedUpdate");
-                foreach (GameObject o in objects.ToArray())
+                foreach (GameObject o in objects)
                 {
                     Rigidbody body = o.GetComponent<Rigidbody>();
                     if (body != null && o.activeInHierarchy)
@@ -154,7 +154,7 @@ namespace UnityEngine
         private static List<MonoBehaviour> scripts(bool started)
         {
             var list = new List<MonoBehaviour>();
-            foreach (GameObject o in objects.ToArray())
+            foreach (GameObject o in objects)
             {
                 if (o.activeInHierarchy)
                 {
