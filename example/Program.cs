@@ -47,12 +47,12 @@ public static class Program
             case "stay":
             case "exit":
                 string message = "OnTrigger" + char.ToUpper(words[0][0]) + words[0].Substring(1);
-                GameObject first = find(words[1]), second = find(words[2]);
+                GameObject first = contact(words[1]), second = contact(words[2]);
                 first.SendMessage(message, collider(second));
                 second.SendMessage(message, collider(first));
                 break;
             case "collide":
-                find(words[1]).SendMessage("OnCollisionEnter", new Collision { gameObject = find(words[2]) });
+                contact(words[1]).SendMessage("OnCollisionEnter", new Collision { gameObject = contact(words[2]) });
                 break;
             case "move":
                 find(words[1]).transform.position = new Vector3(number(words[2]), number(words[3]), number(words[4]));
@@ -96,6 +96,15 @@ public static class Program
     public static GameObject find(string name)
     {
         return Engine.objects.Find(o => o.name == name) ?? throw new ArgumentException("no object " + name);
+    }
+
+    /// <summary>
+    /// An object that can touch another: an inactive one has no collider, so no contact reaches it.
+    /// </summary>
+    private static GameObject contact(string name)
+    {
+        GameObject o = find(name);
+        return o.activeInHierarchy ? o : throw new ArgumentException(name + " is not active");
     }
 
     private static Collider collider(GameObject o)

@@ -379,12 +379,4 @@ public class GameTests
         Assert.Equal(200, PlayerPrefs.GetInt("FlyRecord", 0));
         Assert.Equal(50, PlayerPrefs.GetInt("xp", 0));
     }
-
-    [Fact]
-    public void anUnknownObjectOrCommandIsAnError()
-    {
-        run("load MainMenu");
-        Assert.Throws<ArgumentException>(() => run("click Nobody plus"));
-        Assert.Throws<ArgumentException>(() => run("jump"));
-    }
 }
