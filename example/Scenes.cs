@@ -159,6 +159,8 @@ public static class Scenes
         game.goalCountLeftObject = text("GoalsLeft", "0").gameObject;
         game.goalCountRightObject = text("GoalsRight", "0").gameObject;
         game.fxAudioSource = game.gameObject.AddComponent<AudioSource>();
+        game.countdownNormal = new AudioClip { name = "CountdownNormal" }; // blank placeholders
+        game.countdownEnd = new AudioClip { name = "CountdownEnd" };
         game.ballObjectPrefab = ball;
         game.spBlue1 = spawnPoint("SpawnBlue1", -310, -60, 0);
         game.spBlue2 = spawnPoint("SpawnBlue2", -290, -60, 0);

@@ -38,7 +38,7 @@ public class GameController : NetworkBehaviour {
 
 	/// <summary>
 	/// Cycle is KickOff, Play, Goal, then back to KickOff; Stop is the default, so Update does
-	/// nothing until the first RPC arrives.
+	/// nothing until the first RPC arrives, and nothing again once the match time is up.
 	/// </summary>
 	private enum GameState{Stop, KickOff, Goal, Play} //KickOff: playing not possible, Goal: when team scored goal, Play: game mechanic
 	[SyncVar] private GameState gameState;
@@ -65,8 +65,7 @@ public class GameController : NetworkBehaviour {
 
 		m_matchTimeLeft = 300;
 
-		// Picks the player with isLocalPlayer; if none is found yet, playerObject stays null and
-		// the next line throws.
+		// Picks the player with isLocalPlayer; if none is spawned yet, Update calls Start again.
 		if (playerObject == null) 
 		{
 			GameObject[] p = GameObject.FindGameObjectsWithTag ("Player");
@@ -76,6 +75,10 @@ public class GameController : NetworkBehaviour {
 				{
 					playerObject = p[i];
 				}
+			}
+			if (playerObject == null) 
+			{
+				return;
 			}
 			playerRb = playerObject.GetComponent<Rigidbody> ();
 		}
@@ -106,7 +109,11 @@ public class GameController : NetworkBehaviour {
 	// Update is called once per frame
 	void Update () 
 	{
-		
+		if (playerRb == null) 
+		{
+			Start ();
+			return;
+		}
 
 
 		if (gameState == GameState.Play) 
@@ -141,14 +148,30 @@ public class GameController : NetworkBehaviour {
 		}
 		
 		m_matchTimeLeft -= Time.deltaTime;
-		// Example: 125.7 seconds left shows "02:05". Nothing stops the clock at zero.
+		// Example: 125.7 seconds left shows "02:05". At zero the car stops and the server ends the
+		// match.
 		string minutes = Mathf.Floor(m_matchTimeLeft / 60).ToString("00");
 		string seconds = Mathf.Floor(m_matchTimeLeft % 60).ToString("00");
 		textTimeLeft.text = minutes + ":" + seconds;
+		if (m_matchTimeLeft <= 0f) 
+		{
+			textTimeLeft.text = "00:00";
+			playerRb.isKinematic = true;
+			if (isServer) {
+				RpcSendGameState (GameState.Stop);
+			}
+		}
 	}
 		
 	private void KickOffModus(){
 
+		// The normal clip plays as each kickoff's count starts from 3, the end clip once it drops
+		// below 0.5.
+		if (m_countDownTime == 3.0f) 
+		{
+			fxAudioSource.clip = countdownNormal;
+			fxAudioSource.Play ();
+		}
 		m_countDownTime -= Time.deltaTime;
 		// Rounding means 2.6 shows "3" and 0.4 shows "0".
 		textCountDown.text = ""+Mathf.Round (m_countDownTime);
@@ -162,8 +185,11 @@ public class GameController : NetworkBehaviour {
 		} 
 		else if (m_countDownTime < 0.5f) 
 		{
-			fxAudioSource.clip = countdownEnd;
-			fxAudioSource.Play ();
+			if (fxAudioSource.clip != countdownEnd) 
+			{
+				fxAudioSource.clip = countdownEnd;
+				fxAudioSource.Play ();
+			}
 			textCountDown.text = string.Empty;
 		}
 	}

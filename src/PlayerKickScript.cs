@@ -31,7 +31,7 @@ public class PlayerKickScript : NetworkBehaviour {
 		if (m_isNormalHit == true) {
 			m_measuredSpeed = this.transform.InverseTransformDirection (m_rb.velocity).z;
 
-			if ((m_ballObject==null)&&(GameObject.FindWithTag ("Ball")!=null)) {
+			if ((m_rbBall==null)&&(GameObject.FindWithTag ("Ball")!=null)) {
 				m_ballObject = GameObject.FindWithTag ("Ball");
 				m_rbBall = m_ballObject.GetComponent<Rigidbody> ();
 			}
@@ -65,8 +65,7 @@ public class PlayerKickScript : NetworkBehaviour {
 
 			if(isServer)
 				RpcAddClientForce(forceDirection, ballpos, angularVel, forceMultiplier, speedMultiplier);
-			
-			if(isClient)
+			else if(isLocalPlayer)
 				CmdAddForceOnlyToServer(forceDirection, ballpos, angularVel, forceMultiplier, speedMultiplier);
 		
 			m_isNormalHit = false;

@@ -300,7 +300,7 @@ public class SP_AIScript : MonoBehaviour
 
                 // Once the ball is deep and the bot has reached its defend point, it switches back
                 // to attack.
-                if (Vector3.Distance(transform.position, defend1Target.transform.position) < 7)
+                if (Vector3.Distance(transform.position, (isWingman ? defend1Target : defend2Target).transform.position) < 7)
                 {
                     myBotMode = botMode.Attack;
                 }
@@ -316,7 +316,7 @@ public class SP_AIScript : MonoBehaviour
                     ballInDirectHit(defend2Target);
                 }
 
-                if (Vector3.Distance(transform.position, defend2Target.transform.position) < 7)
+                if (Vector3.Distance(transform.position, (isWingman ? defend2Target : defend1Target).transform.position) < 7)
                 {
                     myBotMode = botMode.Attack;
                 }

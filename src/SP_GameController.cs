@@ -290,10 +290,9 @@ public class SP_GameController : MonoBehaviour
 
             camera.GetComponent<CameraController>().setCameraMode(true);
             isNotReseted = false;
+            // Started once per kickoff; it ends the kickoff after 4 seconds.
+            StartCoroutine(kickoffWait());
         }
-        // Started on every kickoff frame; each coroutine ends kickoff after 4 seconds, so the
-        // first to finish decides when play starts.
-        StartCoroutine(kickoffWait());
     }
 
 
@@ -350,6 +349,10 @@ public class SP_GameController : MonoBehaviour
                 xpPoints += 100;
                 xp += xpPoints;
                 scoredTextField.text = "<color=white>DRAW\nXP " + xpPoints +"    OVERALL: " + xp + "</color>";
+            }
+            else
+            {
+                xp += xpPoints;
             }
 
             PlayerPrefs.SetInt("xp", xp);

@@ -28,6 +28,11 @@ public class ShowAds : MonoBehaviour
         this.bannerView.LoadAd(request);
     }
 
+    void OnDestroy()
+    {
+        bannerView.Destroy();
+    }
+
     public void hideAds()
     {
         bannerView.Hide();

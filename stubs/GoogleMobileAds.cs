@@ -1,5 +1,5 @@
 // Stand-in for the Google Mobile Ads plug-in (what src/GoogleMobileAds does not hold): no ad is
-// fetched or shown; the banner prints one line for each load, show and hide.
+// fetched or shown; the banner prints one line for each load, show, hide and destroy.
 using System;
 
 namespace GoogleMobileAds.Api
@@ -58,6 +58,11 @@ namespace GoogleMobileAds.Api
         public void Hide()
         {
             Console.WriteLine("Banner hidden");
+        }
+
+        public void Destroy()
+        {
+            Console.WriteLine("Banner destroyed");
         }
     }
 

@@ -104,14 +104,14 @@ public class GameTests
         Console.SetOut(output);
         try
         {
-            run("load MainMenu", "click Ads hideAds", "click Ads showAds");
+            run("load MainMenu", "click Ads hideAds", "click Ads showAds", "load Arena");
         }
         finally
         {
             Console.SetOut(console);
         }
         string[] lines = output.ToString().Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries);
-        Assert.Equal(new[] { "Banner YOUR_AD_UNIT_ID 320x50 loaded at Bottom", "Banner hidden", "Banner shown" }, lines);
+        Assert.Equal(new[] { "Banner YOUR_AD_UNIT_ID 320x50 loaded at Bottom", "Banner hidden", "Banner shown", "Banner destroyed" }, lines);
     }
 
     // Job 6
@@ -271,9 +271,16 @@ public class GameTests
         Assert.Equal(Color.red, find("Player2").GetComponent<PlayerNetController>().getPlayerColor());
         Assert.True(body("Player1").isKinematic);
 
-        run("wait 6.1");
+        GameController game = find("GameController").GetComponent<GameController>();
+        run("wait 3.1");
+        Assert.Same(game.countdownNormal, game.fxAudioSource.clip);
+        run("wait 3");
+        Assert.Same(game.countdownEnd, game.fxAudioSource.clip);
         Assert.False(body("Player1").isKinematic);
         Assert.Equal("04:59", text("TimeLeft"));
+
+        // An RPC that sets the ball before the car's first hit.
+        find("Player1").GetComponent<PlayerKickScript>().RpcAddClientForce(Vector3.zero, position("Ball"), Vector3.zero, 1, 0);
         run("click Controls setPlayerDriveForwardInput true", "wait 0.5", "enter Player1Front Ball", "wait 0.05");
         Assert.True(body("Ball").velocity.z > 20);
 
@@ -282,6 +289,18 @@ public class GameTests
         Assert.Equal("1", text("GoalsRight"));
         near(position("SpawnBlue2"), position("Player1"));
         Assert.True(Vector3.Distance(new Vector3(-300, 2, 0), position("Ball")) < 1);
+
+        run("wait 305");
+        Assert.Equal("00:00", text("TimeLeft"));
+        Assert.True(body("Player1").isKinematic);
+
+        // A peer whose own car is spawned after the scene started.
+        Engine.scenes["OnlineLate"] = () => { Engine.scenes["Online"](); find("Player1").SetActive(false); };
+        run("load OnlineLate", "wait 1");
+        find("Player1").SetActive(true);
+        run("wait 5.1");
+        Assert.False(body("Player1").isKinematic);
+        Assert.Equal("04:59", text("TimeLeft"));
     }
 
     // Job 12
@@ -308,6 +327,8 @@ public class GameTests
         run("wait 8.2", "enter GoalRed Ball", "wait 0.1");
         Assert.Equal("1", text("GoalsLeft"));
         Assert.Equal("XP 250", text("XP"));
+        run("wait 1"); // a goal just after kickoff still pauses the match
+        Assert.True(body("Player").isKinematic);
     }
 
     [Fact]

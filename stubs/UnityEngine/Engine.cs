@@ -35,7 +35,8 @@ namespace UnityEngine
         private static readonly Dictionary<(Type, string), MethodInfo> m_methods = new Dictionary<(Type, string), MethodInfo>();
 
         /// <summary>
-        /// Replaces the scene with the named one and runs its first frame.
+        /// Replaces the scene with the named one, after OnDestroy for the old scene's scripts, and runs
+        /// its first frame.
         /// </summary>
         public static void Load(string scene)
         {
@@ -43,6 +44,10 @@ namespace UnityEngine
             if (!scenes.TryGetValue(scene, out Action build))
             {
                 throw new ArgumentException("no scene " + scene);
+            }
+            foreach (MonoBehaviour script in scripts(true))
+            {
+                invoke(script, "OnDestroy", null);
             }
             objects.Clear();
             m_routines.Clear();
