@@ -102,7 +102,7 @@ public class GameController : NetworkBehaviour {
 	private void CmdSpawnBall ()
 	{
 		// Both spawn and reset use the same point, so the ball always restarts at (-300, 2, 0).
-		GameObject ball = Instantiate (ballObjectPrefab, new Vector3 (-300, 2, 0), Quaternion.identity) as GameObject;
+		GameObject ball = Instantiate (ballObjectPrefab, new Vector3 (-300, 2, 0), Quaternion.identity);
 		NetworkServer.Spawn (ball);
 	}
 

@@ -23,7 +23,7 @@ public class MainMenuScript : MonoBehaviour {
 	public void savePlayerName()
 	{
 		// An empty field is saved as an empty name.
-		string name = UsernameSaveTextField.text.ToString ();
+		string name = UsernameSaveTextField.text;
 
 		PlayerPrefs.SetString ("name", name);
 	}

@@ -48,19 +48,19 @@ void Update () {
 		// their ±90 rest yaw.
 		if(turn < -0.01f)
 		{
-			wheelRightFront.transform.localEulerAngles = new Vector3 (wheelRightFront.transform.localEulerAngles.x, (float) (70.0), wheelRightFront.transform.localEulerAngles.z);
-			wheelLeftFront.transform.localEulerAngles = new Vector3 (wheelLeftFront.transform.localEulerAngles.x, (float)(-110.0), wheelLeftFront.transform.localEulerAngles.z);
+			wheelRightFront.transform.localEulerAngles = new Vector3 (wheelRightFront.transform.localEulerAngles.x, 70f, wheelRightFront.transform.localEulerAngles.z);
+			wheelLeftFront.transform.localEulerAngles = new Vector3 (wheelLeftFront.transform.localEulerAngles.x, -110f, wheelLeftFront.transform.localEulerAngles.z);
 		}
 		else
 			if (turn > 0.01f)
 			{
-				wheelRightFront.transform.localEulerAngles = new Vector3(wheelRightFront.transform.localEulerAngles.x, (float)(110.0), wheelRightFront.transform.localEulerAngles.z);
-				wheelLeftFront.transform.localEulerAngles = new Vector3(wheelLeftFront.transform.localEulerAngles.x, (float)(-70.0), wheelLeftFront.transform.localEulerAngles.z);
+				wheelRightFront.transform.localEulerAngles = new Vector3(wheelRightFront.transform.localEulerAngles.x, 110f, wheelRightFront.transform.localEulerAngles.z);
+				wheelLeftFront.transform.localEulerAngles = new Vector3(wheelLeftFront.transform.localEulerAngles.x, -70f, wheelLeftFront.transform.localEulerAngles.z);
 			}
 			else //default / reset
 			{
-				wheelRightFront.transform.localEulerAngles = new Vector3(wheelRightFront.transform.localEulerAngles.x, (float) (90.0), wheelRightFront.transform.localEulerAngles.z);
-				wheelLeftFront.transform.localEulerAngles = new Vector3(wheelLeftFront.transform.localEulerAngles.x, (float) (-90.0), wheelLeftFront.transform.localEulerAngles.z);
+				wheelRightFront.transform.localEulerAngles = new Vector3(wheelRightFront.transform.localEulerAngles.x, 90f, wheelRightFront.transform.localEulerAngles.z);
+				wheelLeftFront.transform.localEulerAngles = new Vector3(wheelLeftFront.transform.localEulerAngles.x, -90f, wheelLeftFront.transform.localEulerAngles.z);
 			}
 	}
 //	-----------------------------------------	wheels -------------------------

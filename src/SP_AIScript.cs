@@ -140,7 +140,7 @@ public class SP_AIScript : MonoBehaviour
             //checks every frame for stuck on walls or other obstacles
             if (Vector3.Distance(lastPosition, transform.position) < .1f && isWaiting == false)
             {
-                stuckCount += Time.deltaTime * 1f;
+                stuckCount += Time.deltaTime;
             }
             else
             {
