@@ -8,7 +8,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Each job run through the example's scenes and commands, then the rules those jobs rest on.
+/// Each part of the game run through the example's scenes and commands, then the rules it rests on.
 /// </summary>
 public class GameTests
 {
@@ -38,7 +38,6 @@ public class GameTests
         Assert.True(Vector3.Distance(expected, actual) < 0.01f, "expected " + expected + ", was " + actual);
     }
 
-    // Job 1
     [Fact]
     public void menuShowsAndSavesTheNameShowsXpAndQuits()
     {
@@ -54,7 +53,6 @@ public class GameTests
         Assert.True(Engine.quit);
     }
 
-    // Job 2
     [Fact]
     public void botCountStaysBetweenOneAndThreeWithItsLabel()
     {
@@ -70,7 +68,6 @@ public class GameTests
         Assert.Equal("HARD\n\n2 BOTS", text("BotText"));
     }
 
-    // Job 3
     [Fact]
     public void localPlaySettingsFlipTheirFlagsAndLabels()
     {
@@ -86,7 +83,6 @@ public class GameTests
         Assert.Equal(mode ? "Local Multiplayer" : "Singleplayer", text("ModeText"));
     }
 
-    // Job 4
     [Fact]
     public void loadArenaReplacesTheScene()
     {
@@ -95,7 +91,6 @@ public class GameTests
         Assert.Null(GameObject.Find("Menu"));
     }
 
-    // Job 5
     [Fact]
     public void bannerLoadsAtTheBottomAndHidesAndShows()
     {
@@ -114,7 +109,6 @@ public class GameTests
         Assert.Equal(new[] { "Banner YOUR_AD_UNIT_ID 320x50 loaded at Bottom", "Banner hidden", "Banner shown", "Banner destroyed" }, lines);
     }
 
-    // Job 6
     [Fact]
     public void matchKicksOffScoresEndsAndRestarts()
     {
@@ -152,7 +146,6 @@ public class GameTests
         Assert.Equal("XP 0", text("XP"));
     }
 
-    // Job 7
     [Fact]
     public void botsSpawnAttackKeepAndTheSimpleBotChases()
     {
@@ -183,7 +176,6 @@ public class GameTests
         Assert.Equal(0f, body("NewBot").velocity.magnitude);
     }
 
-    // Job 8
     [Fact]
     public void carDrivesBoostsJumpsKicksAndTakesPickups()
     {
@@ -213,7 +205,6 @@ public class GameTests
         Assert.True(find("BoostPadPickup").activeSelf);
     }
 
-    // Job 9
     [Fact]
     public void cameraShowsTheGoalAfterAGoalAndTheBallAtKickoffAndMarkersFollow()
     {
@@ -234,7 +225,6 @@ public class GameTests
         Assert.True(camera.isBallCam);
     }
 
-    // Job 10
     [Fact]
     public void flyModeCountsRingsAndStagesAndBanksAFall()
     {
@@ -259,7 +249,6 @@ public class GameTests
         Assert.True(position("Player").y > 0);
     }
 
-    // Job 11
     [Fact]
     public void onlineMatchTakesTheLobbyPlayersScoresAndKicks()
     {
@@ -303,7 +292,6 @@ public class GameTests
         Assert.Equal("04:59", text("TimeLeft"));
     }
 
-    // Job 12
     [Fact]
     public void quickChatMovesTheLinesUpUnderTheColouredName()
     {
@@ -314,7 +302,7 @@ public class GameTests
         Assert.Equal("<color=#ACD2FFFF>Bob: </color>Defend", text("ChatField6"));
     }
 
-    // The rules under the jobs
+    // The rules the game rests on
 
     [Fact]
     public void aGoalScoresForTheOtherSideAndGoalXpFollowsTheBotCount()
