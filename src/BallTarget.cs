@@ -20,6 +20,6 @@ public class BallTarget : MonoBehaviour {
 		v3Target = ball.transform.position - goalTarget.transform.position;
 		// Places this marker 2.8 units beyond the ball on the far side from the goal target, along
 		// the goal-to-ball line.
-		transform.position = new Vector3 (ball.transform.position.x, ball.transform.position.y, ball.transform.position.z) + v3Target.normalized * 2.8f;
+		transform.position = ball.transform.position + v3Target.normalized * 2.8f;
 	}
 }

@@ -36,7 +36,7 @@ public class PlayerKickScript : NetworkBehaviour {
 				m_rbBall = m_ballObject.GetComponent<Rigidbody> ();
 			}
 
-			Vector3 forceDirection = (m_ballObject.gameObject.transform.position - this.transform.position);
+			Vector3 forceDirection = (m_ballObject.transform.position - this.transform.position);
 			forceDirection.Normalize ();
 			forceDirection = new Vector3 (forceDirection.x, forceDirection.y - 0.15f, forceDirection.z);
 

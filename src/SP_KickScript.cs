@@ -40,7 +40,7 @@ public class SP_KickScript : MonoBehaviour
             gameControllerObject.GetComponent<SP_GameController>().setLastBallContact(movementScript.getPlayerName());
             if (movementScript.getKicking() == true)
             {
-                Vector3 dir = m_ballObject.gameObject.transform.position - transform.position;
+                Vector3 dir = m_ballObject.transform.position - transform.position;
                 dir.Normalize();
                 // Lowers the direction by 0.35 before the speed of 65 is applied, so the kick does
                 // not keep a full 65-unit speed along the aim.
